@@ -164,10 +164,9 @@ namespace HushLib
             int pos = 0;
             List<string> result = new List<string>();
 
-            // The loop stops one character before the end, so input that ends with the divider
-            // adds no trailing empty element. For example, "a**b**" with divider "**" gives {"a",
-            // "b"}.
-            while (pos < inString.Length - 1)
+            // The loop stops at the end, so input that ends with the divider adds no trailing
+            // empty element. For example, "a**b**" with divider "**" gives {"a", "b"}.
+            while (pos < inString.Length)
             {
                 int nextPos = inString.IndexOf(divider, pos);
                 // With no further divider, the rest of the string becomes the last element.
