@@ -48,6 +48,7 @@ namespace Hush
             this.txtValue.Text = "99";
             this.txtValue.TextAlign = System.Drawing.ContentAlignment.TopCenter;
             this.txtValue.ParentChanged += new System.EventHandler(this.txtValue_ParentChanged);
+            this.txtValue.Click += new System.EventHandler(this.pnlValue_Click);
             // 
             // picDown
             // 

@@ -78,6 +78,7 @@ namespace Hush
             this.lblHour.Size = new System.Drawing.Size(58, 22);
             this.lblHour.Text = "0 hrs";
             this.lblHour.TextAlign = System.Drawing.ContentAlignment.TopRight;
+            this.lblHour.Click += new System.EventHandler(this.pnlHour_Click);
             // 
             // picBorder1
             // 
@@ -104,6 +105,7 @@ namespace Hush
             this.lblMin.Size = new System.Drawing.Size(58, 22);
             this.lblMin.Text = "0 min";
             this.lblMin.TextAlign = System.Drawing.ContentAlignment.TopRight;
+            this.lblMin.Click += new System.EventHandler(this.pnlMin_Click);
             // 
             // picBorder2
             // 

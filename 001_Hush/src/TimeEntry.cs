@@ -172,6 +172,7 @@ namespace Hush
 			this.lblHour.Size = new System.Drawing.Size(58, 22);
 			this.lblHour.Text = "0";
 			this.lblHour.TextAlign = System.Drawing.ContentAlignment.TopRight;
+			this.lblHour.Click += new System.EventHandler(this.pnlHour_Click);
 			// 
 			// picBorder1
 			// 
@@ -198,6 +199,7 @@ namespace Hush
 			this.lblMin.Name = "lblMin";
 			this.lblMin.Size = new System.Drawing.Size(58, 22);
 			this.lblMin.Text = "00";
+			this.lblMin.Click += new System.EventHandler(this.pnlMin_Click);
 			// 
 			// picBorder2
 			// 
