@@ -84,9 +84,7 @@ namespace Hush
             // 
             // pnlValue
             // 
-            this.pnlValue.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
-                        | System.Windows.Forms.AnchorStyles.Left)
-                        | System.Windows.Forms.AnchorStyles.Right)));
+            this.pnlValue.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
             this.pnlValue.Controls.Add(this.txtValue);
             this.pnlValue.Controls.Add(this.pictureBox1);
             this.pnlValue.Location = new System.Drawing.Point(0, 50);
