@@ -13,12 +13,6 @@ namespace Hush.Tests
             return Find<ButtonStrip>(form, "buttonStrip1");
         }
 
-        private static string Period(FormHush form)
-        {
-            PeriodEntry page = Find<PeriodEntry>(form, "periodEntry1");
-            return Find<Label>(page, "lblHour").Text + " " + Find<Label>(page, "lblMin").Text;
-        }
-
         private static DateTime ScheduledTime()
         {
             return DateTime.ParseExact(Schedule()[1], "yyyy-MM-dd HH:mm:ss", null);

@@ -19,11 +19,6 @@ namespace Hush.Tests
             page = Find<PeriodEntry>(form, "periodEntry1");
         }
 
-        private string Period()
-        {
-            return Find<Label>(page, "lblHour").Text + " " + Find<Label>(page, "lblMin").Text;
-        }
-
         /// <summary>
         /// A short tap on whatever an open spinner shows at that height: its up arrow at 20, its
         /// down arrow at 120.
@@ -45,9 +40,9 @@ namespace Hush.Tests
             Press(slider, "MouseMove", y);
             Assert.True(Pump(5000, delegate
             {
-                if (seen.Count == 0 || seen[seen.Count - 1] != Period())
-                    seen.Add(Period());
-                return Period() == period;
+                if (seen.Count == 0 || seen[seen.Count - 1] != Period(form))
+                    seen.Add(Period(form));
+                return Period(form) == period;
             }));
             return seen;
         }
@@ -65,7 +60,7 @@ namespace Hush.Tests
             Click(Find<Label>(spinHour, "txtValue"));
             Assert.True(Pump(3000, () => !spinHour.Visible));
             Assert.True(Find<Panel>(page, "pnlHour").Visible);
-            Assert.Equal("2 hrs 0 min", Period());
+            Assert.Equal("2 hrs 0 min", Period(form));
             Assert.Equal(2, form.Hours);
         }
 
@@ -90,12 +85,12 @@ namespace Hush.Tests
             Click(Find<Label>(page, "lblMin"));
             Assert.True(Pump(3000, () => spinMin.Height == 140));
             Tap("spinMin", 20);
-            Assert.Equal("1 hrs 0 min", Period());
+            Assert.Equal("1 hrs 0 min", Period(form));
             Tap("spinMin", 120);
-            Assert.Equal("0 hrs 59 min", Period());
+            Assert.Equal("0 hrs 59 min", Period(form));
             spinMin.CurrentValue = 0;
             Tap("spinMin", 120);
-            Assert.Equal("0 hrs 0 min", Period());
+            Assert.Equal("0 hrs 0 min", Period(form));
             Assert.Equal(0, form.Hours * 60 + form.Minutes);
         }
 
@@ -111,7 +106,7 @@ namespace Hush.Tests
             Press(slider, "MouseUp", 0);
             Assert.Equal(50, slider.CalcOffset());
             Pump(700);
-            Assert.Equal("2 hrs 0 min", Period());
+            Assert.Equal("2 hrs 0 min", Period(form));
 
             // Just below the middle it takes a minute a step; at the bottom, ten minutes.
             Press(slider, "MouseDown", 75);

@@ -59,6 +59,15 @@ namespace Hush.Tests
             return form;
         }
 
+        /// <summary>
+        /// The period as the Period page shows it, e.g. "1 hrs 30 min".
+        /// </summary>
+        protected static string Period(FormHush form)
+        {
+            PeriodEntry page = Find<PeriodEntry>(form, "periodEntry1");
+            return Find<Label>(page, "lblHour").Text + " " + Find<Label>(page, "lblMin").Text;
+        }
+
         protected static T Find<T>(Control parent, string name) where T : Control
         {
             return (T)parent.Controls.Find(name, true)[0];
