@@ -155,6 +155,14 @@ namespace Hush.Tests
             Find<NumberSpin>(page, "spinMin").CurrentValue = 0;
             Assert.True(Find<Label>(page, "lblTomorrow").Visible);
             Assert.Equal(24 * 60 - (DateTime.Now.Hour * 60 + DateTime.Now.Minute), form.Hours * 60 + form.Minutes);
+
+            // The current minute is today's and gives no period.
+            if (DateTime.Now.Second == 59)
+                System.Threading.Thread.Sleep(1000);
+            Find<NumberSpin>(page, "spinHour").CurrentValue = DateTime.Now.Hour;
+            Find<NumberSpin>(page, "spinMin").CurrentValue = DateTime.Now.Minute;
+            Assert.False(Find<Label>(page, "lblTomorrow").Visible);
+            Assert.Equal(0, form.Hours * 60 + form.Minutes);
         }
     }
 }

@@ -17,10 +17,12 @@ namespace Hush.Tests
         [Fact]
         public void HushEvent_RestoresSoundAndClearsPendingChange()
         {
+            // The phone was on Vibrate before, and comes back to it.
+            StaticUtils.SetSoundStatus("Vibrate");
             PickAndOk(0);
             Assert.Equal("Silent", StaticUtils.GetSoundStatus());
             RunHushEvent();
-            Assert.Equal("On", StaticUtils.GetSoundStatus());
+            Assert.Equal("Vibrate", StaticUtils.GetSoundStatus());
             SettingsManager saved = LoadSettings();
             Assert.Equal(DateTime.MinValue, saved.OperationTime);
             Assert.Equal(30, saved.PeriodMins);

@@ -278,7 +278,6 @@ namespace Hush
 			else
 			{
 				SettingsManager.Instance.ToStatus=StaticUtils.GetSoundStatus();
-				SettingsManager.Instance.ToStatus="On";
 				StaticUtils.SetSoundStatus(modes[buttonStrip1.selectedItem]);
 				SettingsManager.Instance.FromStatus=StaticUtils.GetSoundStatus();
 			}

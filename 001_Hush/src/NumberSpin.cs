@@ -137,7 +137,7 @@ namespace Hush
                
             }
             this.Top = initialTop.Height;
-            this.Left = finalTop.Width; 
+            this.Left = initialTop.Width; 
             this.Width = initialSize.Width;
             this.Height = initialSize.Height;
             this.Visible = true;

@@ -34,6 +34,7 @@ namespace Hush
             if (pressed == false)
             {
                 this.tmrFlexi.Enabled = false;
+                this.hourCounter = 0;
             }
             else
             {

@@ -76,10 +76,10 @@ namespace Hush
 		private void UpdateDateTime()
 		{
 			DateTime nd=DateTime.Now;//Current date and time
-			// The current second is kept, so the value is never earlier than now on the same
-			// minute. A time before now moves to tomorrow: at 23:00, an entry of 07:15 becomes
-			// 07:15 the next day.
-			DateTime nd1=new DateTime(nd.Year, nd.Month, nd.Day, hours, minutes, nd.Second);//Set device entry
+			// The current second and its fraction are kept, so the value is never earlier than now
+			// on the same minute. A time before now moves to tomorrow: at 23:00, an entry of 07:15
+			// becomes 07:15 the next day.
+			DateTime nd1=new DateTime(nd.Year, nd.Month, nd.Day, hours, minutes, 0).AddTicks(nd.Ticks%TimeSpan.TicksPerMinute);//Set device entry
 			if(nd>nd1)
 			{
 				nd1=nd1.AddDays(1);
