@@ -521,7 +521,7 @@ namespace HushLib
                 }
                 // Each record is followed by the divider, including the last one. Minutes are
                 // written before hours, and LoadSettingsFromFile relies on that order.
-                content = string.Format("{1}{0}{2}{0}{3}{0}{4}{0}{5}{0}{6}{0}{7}{0}", divider, operationTimeString, operationTime.ToString(dateTimeFormat), fromStatus, toStatus, periodMins, periodHours, lastOperation);
+                content = string.Format("{1}{0}{2}{0}{3}{0}{4}{0}{5}{0}{6}{0}{7}{0}", divider, operationTimeString, operationTime.ToString(dateTimeFormat, System.Globalization.CultureInfo.InvariantCulture), fromStatus, toStatus, periodMins, periodHours, lastOperation);
 
 				sw.Write(content);
 			}
