@@ -296,7 +296,7 @@ namespace Hush
 		{
 			// TimeEntry always keeps its value within the next day, so only Hours and Minutes are
 			// used. For example, at 22:00 an end time of 06:30 tomorrow gives 8 h 30 min. The end
-			// time carries no fraction of a second, so the difference is rounded to the minute.
+			// time was worked out a moment before now, so the difference is rounded to the minute.
 			TimeSpan nowDif=TimeSpan.FromMinutes(Math.Round(value.Subtract(DateTime.Now).TotalMinutes));
 			Hours=nowDif.Hours;
 			Minutes=nowDif.Minutes;
