@@ -133,7 +133,7 @@ namespace Hush
                     // Computed once, from the first initialSize only. E.g. open 60x140 at Top 3
                     // with a 58x22 start: 3 + (140 - 22) / 2 = 62.
                     this.initialTop.Height = finalTop.Height  + (finalSize.Height - this.initialSize.Height)/2;
-                    this.initialTop.Width = (int)(finalTop.Width + (finalSize.Width - this.initialSize.Width) / 2);
+                    this.initialTop.Width = finalTop.Width + (finalSize.Width - this.initialSize.Width) / 2;
                
             }
             this.Top = initialTop.Height;

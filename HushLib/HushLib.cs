@@ -322,7 +322,7 @@ namespace HushLib
                     devCaps.Store();
 
                     int api = tapi.NegotiateVersion(i);
-                    NativeTapi.lineGetDevCaps(tapi.hLineApp, i, api, (int)0, devCaps.Data);
+                    NativeTapi.lineGetDevCaps(tapi.hLineApp, i, api, 0, devCaps.Data);
                     devCaps.Load();
                     if (devCaps.LineName == "Cellular Line")
                         return tapi.CreateLine(i, LINEMEDIAMODE.LINEMEDIAMODE_INTERACTIVEVOICE, LINECALLPRIVILEGE.LINECALLPRIVILEGE_OWNER);
