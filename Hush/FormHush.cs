@@ -46,10 +46,9 @@ namespace Hush
 			StaticUtils.GetSoundStatus();
 
 			//Check for flight mode support
-			string r=StaticUtils.GetPhoneStatus();
 			// Flight mode is offered only when the phone status can be read, meaning anything
 			// other than "Unknown".
-			allowFlightOption=(r!="Unknown");
+			allowFlightOption=(StaticUtils.GetPhoneStatus()!="Unknown");
 		}
 
 		/// <summary>
