@@ -67,30 +67,30 @@ namespace Hush
 		/// </summary>
 		public void SetPeriod(int hours, int minutes)
 		{
-			DateTime nd=DateTime.Now;
-			nd=nd.AddHours(hours);
-			nd=nd.AddMinutes(minutes);
-			spinHour.CurrentValue=nd.Hour;
-			spinMin.CurrentValue=nd.Minute;
+			DateTime end=DateTime.Now;
+			end=end.AddHours(hours);
+			end=end.AddMinutes(minutes);
+			spinHour.CurrentValue=end.Hour;
+			spinMin.CurrentValue=end.Minute;
 		}
 		private void UpdateDateTime()
 		{
-			DateTime nd=DateTime.Now;//Current date and time
+			DateTime now=DateTime.Now;//Current date and time
 			// The current second and its fraction are kept, so the value is never earlier than now
 			// on the same minute. A time before now moves to tomorrow: at 23:00, an entry of 07:15
 			// becomes 07:15 the next day.
-			DateTime nd1=new DateTime(nd.Year, nd.Month, nd.Day, hours, minutes, 0).AddTicks(nd.Ticks%TimeSpan.TicksPerMinute);//Set device entry
-			if(nd>nd1)
+			DateTime end=new DateTime(now.Year, now.Month, now.Day, hours, minutes, 0).AddTicks(now.Ticks%TimeSpan.TicksPerMinute);//Set device entry
+			if(now>end)
 			{
-				nd1=nd1.AddDays(1);
+				end=end.AddDays(1);
 				lblTomorrow.Visible=true;
 			}
 			else
 				lblTomorrow.Visible=false;
 			lblMin.Text=string.Format("{0:00}",minutes);
 			lblHour.Text=string.Format("{0:00}",hours);
-			lblDateTime.Text=nd1.ToShortDateString()+" "+nd1.ToShortTimeString();
-			Value=nd1;
+			lblDateTime.Text=end.ToShortDateString()+" "+end.ToShortTimeString();
+			Value=end;
 		}
 		#region Delegates
 		private DateTime Value
