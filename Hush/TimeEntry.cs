@@ -5,14 +5,11 @@ using System.Windows.Forms;
 namespace Hush
 {
 	/// <summary>
-	/// Summary description for TimeEntry.
+	/// Page for entering an end time. Every edit is rolled to the next time that hour and
+	/// minute occur, and is reported through OnChange.
 	/// </summary>
 	public class TimeEntry : System.Windows.Forms.UserControl
 	{
-		/// <summary>
-		/// Page for entering an end time. Every edit is rolled to the next time that hour and
-		/// minute occur, and is reported through OnChange.
-		/// </summary>
 		private System.Windows.Forms.Panel pnlHour;
 		private System.Windows.Forms.Label lblHour;
 		private System.Windows.Forms.PictureBox picBorder1;
@@ -92,7 +89,7 @@ namespace Hush
 			lblDateTime.Text=end.ToShortDateString()+" "+end.ToShortTimeString();
 			Value=end;
 		}
-		#region Delegates
+		#region Properties
 		private DateTime Value
 		{
 			get {return value;}
